@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Besttime : MonoBehaviour {
+
+	private TextMesh besttext;
+	void Start () {
+		besttext = (TextMesh)transform.gameObject.transform.GetComponent(typeof(TextMesh));
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		besttext.text = "Best Time: " + PlayerPrefs.GetFloat("besttime");
+	}
+}
