@@ -236,6 +236,7 @@ public class NewBehaviourScript : MonoBehaviour {
 			if (pista == 0) {
 				pista = 1;
 			} else if (pista == 3) {
+				end = true;
 				timer = -0.1f;
 				float besttime = PlayerPrefs.GetFloat("besttime");
 				if (besttime == 0f || besttime > (Mathf.FloorToInt ((starttimer-1f)* -1000f ) / 1000f)) {
