@@ -28,8 +28,9 @@ public class Race {
 		car.speeds = (speeds = Make ("speeds", 0f, 0f, 0f).AddComponent<TextMesh> ()).gameObject;
 		best = Make ("besttime", 0f, 0f, 0f).AddComponent<TextMesh> ();
 		Camera.main = view.AddComponent<Camera> ();
-		view.AddComponent<camera> ().car = car.gameObject;
-		scripts = new MonoBehaviour[] { car, opponent, best.gameObject.AddComponent<Besttime> (), view.GetComponent<camera> () };
+		camera chase = view.AddComponent<camera> ();
+		chase.car = car.gameObject;
+		scripts = new MonoBehaviour[] { car, opponent, best.gameObject.AddComponent<Besttime> (), chase };
 		foreach (MonoBehaviour script in scripts) Send (script, "Start");
 	}
 
@@ -52,8 +53,10 @@ public class Race {
 		foreach (MonoBehaviour racer in new MonoBehaviour[] { car, opponent }) {
 			float before = -racer.transform.position.x;
 			racer.transform.position = racer.transform.position + racer.GetComponent<Rigidbody> ().velocity * deltaTime;
-			for (int i = 0; i < gates.Length; i++)
-				if (before < 500f + 3000f * i && -racer.transform.position.x >= 500f + 3000f * i) Enter (racer, gates[i]);
+			for (int i = 0; i < gates.Length; i++) {
+				float at = 500f + 3000f * i;
+				if (before < at && -racer.transform.position.x >= at) Enter (racer, gates[i]);
+			}
 		}
 		foreach (MonoBehaviour script in scripts) Send (script, "Update");
 	}

@@ -96,7 +96,7 @@ namespace UnityEngine {
 		public Vector3 size = new Vector3 (1f, 1f, 1f);
 		public bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit ();
-			float near = 0f, far = maxDistance;
+			float near = 0f, far = maxDistance; // where the ray has no direction, a and b are infinite
 			for (int i = 0; i < 3; i++) {
 				float from = ray.origin[i] - transform.position[i], half = size[i] / 2f, a = (-half - from) / ray.direction[i], b = (half - from) / ray.direction[i];
 				near = Math.Max (near, Math.Min (a, b));
