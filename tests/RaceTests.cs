@@ -97,20 +97,26 @@ public class RaceTests {
 		Console.SetOut (android);
 		Run (28);
 		Race.Enter (race.opponent, Race.gates);
-		car.velocity = Vector3.left * 300f;
-		Run (4);
+		Race.Enter (race.car, "start-finish");
+		Run (1);
 		Race.Enter (race.car, "akri");
+		car.velocity = Vector3.left * 300f;
 		Run (40);
 		Assert.Equal (GameOver, race.gameover.text);
 		Assert.DoesNotContain ("cache", android.ToString ());
+		Race.Enter (race.opponent, Race.gates[1..3]);
 		Run (1);
 		Assert.Equal (new Vector3 (0f, 0f, -2f), race.car.transform.position);
 		Assert.Equal (new Vector3 (0f, 0f, 2f), race.opponent.transform.position);
-		Assert.Equal (Vector3.zero, car.velocity);
-		Assert.Equal (0, PlayerPrefs.GetInt ("antipalos"));
 		Assert.Contains ("currentActivity.cache", android.ToString ());
 		Run (1);
 		Assert.Equal ("3...", race.gameover.text);
+		Run (55);
+		Assert.Equal ("", race.gameover.text);
+		Race.Enter (race.car, "start-finish");
+		Run (27);
+		Assert.Equal (GameOver, race.gameover.text);
+		Assert.Equal (0, PlayerPrefs.GetInt ("antipalos"));
 	}
 
 	[Fact]

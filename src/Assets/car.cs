@@ -97,6 +97,9 @@ public class NewBehaviourScript : MonoBehaviour {
 				over = true;
 				score = false;
 				end = false;
+				end1 = false;
+				pista = 0;
+				antipalos.GetComponent<antipalos> ().pista = 0;
 				
 				 using (AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer"))
 				 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))

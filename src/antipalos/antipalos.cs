@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class antipalos : MonoBehaviour {
 
-	private int pista;
+	public int pista;
 
 	void Start () {
 		PlayerPrefs.SetInt("antipalos",0);
