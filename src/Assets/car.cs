@@ -48,9 +48,9 @@ public class NewBehaviourScript : MonoBehaviour {
 		antarxi = antipalos.transform.position;
 		antarxiq = antipalos.transform.rotation;
 		
-		gameovertext = (TextMesh)gameover.transform.GetComponent(typeof(TextMesh));
-		 timetext = (TextMesh)time.transform.GetComponent(typeof(TextMesh));
-		  speedstext = (TextMesh)speeds.transform.GetComponent(typeof(TextMesh));
+		gameovertext = gameover.transform.GetComponent<TextMesh> ();
+		 timetext = time.transform.GetComponent<TextMesh> ();
+		  speedstext = speeds.transform.GetComponent<TextMesh> ();
 
 
 		zone = "YOUR_ZONE_ID";
