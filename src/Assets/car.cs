@@ -173,9 +173,7 @@ public class NewBehaviourScript : MonoBehaviour {
 					}
 				} 
 
-				Touch t = Input.GetTouch (0);
-
-				if (t.phase == TouchPhase.Began) {
+				if (t1.phase == TouchPhase.Began) {
 					GetComponent<AudioSource> ().Stop ();
 					GetComponent<AudioSource> ().clip = rar;
 					GetComponent<AudioSource> ().Play ();
