@@ -7,7 +7,7 @@ namespace UnityEngine {
 
 	public class Object {
 		public string name;
-		public static implicit operator bool (Object o) => (object)o != null;
+		public static implicit operator bool (Object o) => o != null;
 	}
 
 	public class GameObject : Object {
